@@ -36,12 +36,12 @@ public class GameTests {
 
 	static float Distance(GameObject a, GameObject b) => ((System.Numerics.Vector3)(a.transform.position - b.transform.position)).Length();
 
-	// Runs frames until a launched shape named kind... is in view, sliceable, and clear of every other collider.
-	static GameObject Launched(string kind, GameObject apart = null) {
+	// Runs frames until count launched shapes named kind... are in view, sliceable and clear of every other collider.
+	static GameObject[] Launched(string kind, int count = 1) {
 		for (int i = 0; i < 3000; i++) {
-			var shape = All<Collider>().Select(c => c.gameObject).FirstOrDefault(g => g.name.StartsWith(kind) && g.tag == "cutble" && g.renderer.isVisible
-				&& All<Collider>().All(c => c.gameObject == g || Distance(c.gameObject, g) > 10) && (apart == null || Distance(apart, g) > 10));
-			if (shape != null) return shape;
+			var shapes = All<Collider>().Select(c => c.gameObject).Where(g => g.name.StartsWith(kind) && g.tag == "cutble" && g.renderer.isVisible
+				&& All<Collider>().All(c => c.gameObject == g || Distance(c.gameObject, g) > 10)).ToArray();
+			if (shapes.Length >= count) return shapes;
 			Engine.Frame(Program.FrameTime);
 		}
 		throw new Exception("no " + kind + " shape came into view");
@@ -112,7 +112,7 @@ public class GameTests {
 	public void SlicingALaunchedLoveShapeScoresOnceSplashesAndTwoFingersSliceToo() {
 		Load("hardLove");
 		var controller = All<GameController>()[0];
-		var shape = Launched("love");
+		var shape = Launched("love")[0];
 		Touch(shape);
 		Assert.Equal("Finish", shape.tag);
 		Assert.Equal("1", controller.score.text);
@@ -124,17 +124,16 @@ public class GameTests {
 		Assert.Equal("1", controller.score.text);
 
 		controller.scoreMultiplayer = 2;
-		var first = Launched("love");
-		var second = Launched("love", first);
-		Touch(first, second);
+		var shapes = Launched("love", 2);
+		Touch(shapes[0], shapes[1]);
 		Assert.Equal("5 (x2)", controller.score.text);
-		Assert.True(Math.Abs(controller.pointers[1].position.x - second.transform.position.x) < 5);
+		Assert.True(Math.Abs(controller.pointers[1].position.x - shapes[1].transform.position.x) < 5);
 	}
 
 	[Fact]
 	public void ThreeMissesEndTheRoundOnceAndASlicedShapeIsNoMiss() {
 		Load("hardLove");
-		var shape = Launched("love");
+		var shape = Launched("love")[0];
 		Object.Destroy(All<LoveShapeGenerator>()[0]);
 		Touch(shape);
 		Run("wait 5");
@@ -164,7 +163,7 @@ public class GameTests {
 		Load("hardLove");
 		var controller = All<GameController>()[0];
 		GameObject bomb;
-		while ((bomb = Launched("")).name.StartsWith("love")) Touch(bomb);
+		while ((bomb = Launched("")[0]).name.StartsWith("love")) Touch(bomb);
 		var score = controller.score.text;
 		Touch(bomb);
 		Assert.Null(GameObject.Find("bomb(Clone)"));
@@ -222,7 +221,7 @@ public class GameTests {
 		Load("hardLove");
 		var score = GameObject.Find("Score").transform;
 		var start = score.position;
-		Touch(Launched("love"));
+		Touch(Launched("love")[0]);
 		var splash = All<splashTextureChange>()[0];
 		var material = splash.renderer.material;
 		Run("wait 0.1");
