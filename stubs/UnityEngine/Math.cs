@@ -75,7 +75,6 @@ namespace UnityEngine {
 		public static Vector3 operator +(Vector3 a, Vector3 b) => N.Vector3.Add(a, b);
 		public static Vector3 operator -(Vector3 a, Vector3 b) => N.Vector3.Subtract(a, b);
 		public static Vector3 operator *(Vector3 a, float d) => N.Vector3.Multiply(a, d);
-		public override string ToString() => $"({x:0.0}, {y:0.0}, {z:0.0})";
 	}
 
 	public struct Quaternion {
