@@ -71,8 +71,7 @@ public class GameController : MonoBehaviour {
 		missDisplayerObject.guiTexture.texture = missTex[missCount];
 		lastMissCount = missCount;
 		
-		shakeGameObjectPosition shake;
-		shake = missDisplayerObject.AddComponent(typeof(shakeGameObjectPosition)) as shakeGameObjectPosition;
+		shakeGameObjectPosition shake = missDisplayerObject.AddComponent<shakeGameObjectPosition>();
 		shake.timeOut = .3f;
 		shake.shakeAmount = 2;
 		
@@ -109,7 +108,7 @@ public class GameController : MonoBehaviour {
 				
 				// Only the first two touches move pointers; extra fingers are ignored.
 				pointers[0].position = MousePoint(Input.touches[0].position);
-				isLove(Input.touches[0].position);
+				sliceAt(Input.touches[0].position);
 				Vector3 pointerPosition = pointers[0].position;
 				// The pointer is moved to a fixed depth in front of the scene after placing it at
 				// the hit point.
@@ -119,7 +118,7 @@ public class GameController : MonoBehaviour {
 			}else if(i == 1){
 				
 				pointers[1].position = MousePoint(Input.touches[1].position);
-				isLove(Input.touches[1].position);
+				sliceAt(Input.touches[1].position);
 				Vector3 pointerPosition = pointers[1].position;
 				pointerPosition.z = -78.8f;
 				pointers[1].position = pointerPosition;
@@ -175,10 +174,7 @@ public class GameController : MonoBehaviour {
 	/// <summary>
 	/// The method always returns a zero vector; its real work is slicing what the touch ray hits.
 	/// </summary>
-	public Vector3 isLove(Vector3 mousePos){
-		
-		Vector3 safe = new Vector3();
-		bool yes = true;
+	public Vector3 sliceAt(Vector3 mousePos){
 		
 		Ray ray = cam.ScreenPointToRay(mousePos);
 		RaycastHit hit;
@@ -193,19 +189,17 @@ public class GameController : MonoBehaviour {
 				
 				string name = hit.collider.gameObject.name;
 				GameObject splashObject = null;
-				GameObject particleObject = null;
-				float randomTex = 0;
 				
 				if(name.Contains("love")){
 				
 					// The splash index follows the shape's material, so splashEffect must be at
 					// least as long as its TexArray.
-					randomTex = hit.collider.gameObject.GetComponent<divideAndExplosive>().currentmaterial;
-					splashObject = Instantiate(splashEffect[(int)randomTex], hit.point, Quaternion.identity) as GameObject;
-					particleObject = Instantiate(splashParticle, hit.point, Quaternion.identity) as GameObject;
+					float materialIndex = hit.collider.gameObject.GetComponent<divideAndExplosive>().currentmaterial;
+					splashObject = Instantiate(splashEffect[(int)materialIndex], hit.point, Quaternion.identity) as GameObject;
+					Instantiate(splashParticle, hit.point, Quaternion.identity);
 			
 		
-				} else if(name.Contains("bomb") == yes) {
+				} else if(name.Contains("bomb")) {
 					Destroy(hit.collider.gameObject);
 					
 					if(isPause == false){
@@ -225,7 +219,7 @@ public class GameController : MonoBehaviour {
 					gravity.y = -8000;
 					Physics.gravity = gravity;
 					
-					cam.gameObject.AddComponent(typeof(shakeGameObjectPosition));
+					cam.gameObject.AddComponent<shakeGameObjectPosition>();
 					// The score text is saved under the scene name before the retry menu shows two
 					// seconds later.
 					PlayerPrefs.SetString(Application.loadedLevelName, score.text);
@@ -235,7 +229,7 @@ public class GameController : MonoBehaviour {
 					}
 					
 					// A bomb returns early, so it gives no score, no divide and no slice sound.
-					return safe;
+					return Vector3.zero;
 				}
 				
 				// Score is only added while the game is running; slices after game over still play
@@ -244,16 +238,15 @@ public class GameController : MonoBehaviour {
 					scoreCounter += scoreMultiplayer;
 					
 					if(scoreMultiplayer > 1){
-						score.text = string.Empty + scoreCounter + " (x" + scoreMultiplayer + ")";
+						score.text = scoreCounter + " (x" + scoreMultiplayer + ")";
 					}else{
-						score.text = string.Empty + scoreCounter;
+						score.text = scoreCounter.ToString();
 					
 					}
 				}
 				
 				
-				shakeGameObjectPosition shakeScore;
-				shakeScore = score.gameObject.AddComponent(typeof(shakeGameObjectPosition)) as shakeGameObjectPosition;
+				shakeGameObjectPosition shakeScore = score.gameObject.AddComponent<shakeGameObjectPosition>();
 				shakeScore.timeOut = .3f;
 				shakeScore.shakeAmount = .001f;
 				
@@ -268,11 +261,11 @@ public class GameController : MonoBehaviour {
 				audio.Play();
 				
 				if(isMenuLevel){
-					return safe;
+					return Vector3.zero;
 				}
 				
-				if(name.Contains("Button") == yes){
-					return safe;
+				if(name.Contains("Button")){
+					return Vector3.zero;
 				}
 				
 				// This value is computed but never used afterward.
@@ -291,14 +284,14 @@ public class GameController : MonoBehaviour {
 			}
 		}
 		
-		return safe;
+		return Vector3.zero;
 	}
 	
 	public void retryMenu(){
 		Instantiate(retryMenuObject);
 		scoreStatic.text = string.Empty;
 		// The final score is shown without the multiplier suffix.
-		score.text = string.Empty + scoreCounter;
+		score.text = scoreCounter.ToString();
 		cam.audio.Stop();
 	
 	}
