@@ -85,20 +85,20 @@ public Vector3 originalScale;
 		
 		// This forces a into a minimum size of 0.2: values from 0 to 0.2 and from -0.2 to -0.01
 		// become 0.2.
-		if(!(a > .2f) && !(a < 0))
+		if(a <= .2f && a >= 0)
 		a = .2f;
 		
-	  	if(!(a < -.2f) && !(a > -.01f))
+	  	if(a >= -.2f && a <= -.01f)
 		a = .2f;
 		
 		vector = Random.Range(-.5f, .5f);
 	
-		if(!(vector > .2f) && !(vector < 0))
+		if(vector <= .2f && vector >= 0)
 		vector = .2f;
 	
 	  	// The second check uses +0.01, so values from -0.2 to 0.01 become 0.2, and negative
 	  	// spreads cannot be small.
-	  	if(!(vector < -.2f) && !(vector > .01f))
+	  	if(vector >= -.2f && vector <= .01f)
 		vector = .2f;
 	
 		a *= speed;
@@ -108,11 +108,9 @@ public Vector3 originalScale;
 	
 	void Update () {
 	
-		bool yes = true;
-
 	    if (isDown){
 			
-			if(inr.enabled == yes){
+			if(inr.enabled){
 				inr.transform.localScale = originalScale;
 			}
 			
