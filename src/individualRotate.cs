@@ -3,7 +3,7 @@ using UnityEngine;
 public class individualRotate : MonoBehaviour {
 
     // 変数
-    float a;
+    float spin;
 	public float speed;
 	public float scaleEffect;
 	public float effectCounter;
@@ -20,15 +20,15 @@ public class individualRotate : MonoBehaviour {
 	
 	// The spin rate gets the same minimum-size rule as in divideAndExplosive before being scaled
 	// by speed.
-	a = Random.Range(-1.5f, 1.5f);
+	spin = Random.Range(-1.5f, 1.5f);
 		
-		if(!(a > .2f) && !(a < 0))
-		a = .2f;
+		if(spin <= .2f && spin >= 0)
+		spin = .2f;
 		
-	  	if(!(a < -.2f) && !(a > -.01f))
-		a = .2f;
+	  	if(spin >= -.2f && spin <= -.01f)
+		spin = .2f;
 	
-		a *= speed;
+		spin *= speed;
 		
 	  	float r = Random.Range(.1f, .3f);
 	  	originalScale = trans.localScale;
@@ -46,12 +46,12 @@ public class individualRotate : MonoBehaviour {
 	
 	if(gameObject.name.Contains("Heart") && canRotate){
 		
-		trans.Rotate(a * 3, a * 3, a * 3);
+		trans.Rotate(spin * 3, spin * 3, spin * 3);
 	
 		}
 		
 	if(gameObject.name.Contains("Beer") && canRotate){
-		trans.Rotate(a, a, a);
+		trans.Rotate(spin, spin, spin);
 		}
 		
 	}
