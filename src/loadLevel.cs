@@ -21,7 +21,7 @@ levelName = "hardLove";
 	void Start () {
 	
 	if(divideScript == null){
-		divideScript = gameObject.GetComponent(typeof(divideAndExplosive)) as divideAndExplosive;
+		divideScript = gameObject.GetComponent<divideAndExplosive>();
 	}
 	
 	
