@@ -19,15 +19,15 @@ timeScale = 1;
     	
 		GUI.skin = skin;
 		
-     	int XEquals = Screen.height / 2;
-        if (GUI.Button(new Rect(Screen.width - 250, XEquals - 150, 220, 60), loading)) {
+     	int halfHeight = Screen.height / 2;
+        if (GUI.Button(new Rect(Screen.width - 250, halfHeight - 150, 220, 60), loading)) {
          	// The label becomes the loading text, and the scene loads after half a second so it
          	// can show.
          	loading = "Loading...";
 			Invoke ("loadlevel", .5f);
         }
 		
-		if (GUI.Button(new Rect(Screen.width - 263, XEquals + 95, 220, 60), "credits")) {
+		if (GUI.Button(new Rect(Screen.width - 263, halfHeight + 95, 220, 60), "credits")) {
 		   Application.LoadLevel("Credits");
 		
 		}
