@@ -11,7 +11,7 @@ public class LoveShapeGenerator : MonoBehaviour {
 	// 角度の最小値、最大値
 	public float randommin;
 	public float randommax;
-	private float random;
+	private float angle;
 	public Quaternion originalRotation;
 	public Transform thisTransform;
 	
@@ -52,10 +52,10 @@ public class LoveShapeGenerator : MonoBehaviour {
 			return;
 		}
 	
-		random = Random.Range(randommin, randommax);
+		angle = Random.Range(randommin, randommax);
 		// The spawner tilts to a random z angle each time, which sets the launch direction used by
 		// rigidBodySphere.
-		thisTransform.eulerAngles = new Vector3(thisTransform.eulerAngles.x, thisTransform.eulerAngles.y, random);
+		thisTransform.eulerAngles = new Vector3(thisTransform.eulerAngles.x, thisTransform.eulerAngles.y, angle);
 		love = Instantiate(LoveShapes[Random.Range(0,  LoveShapes.Length)], transform.position, transform.rotation) as GameObject;
 		love.transform.parent = SlicedItemsParent.transform;
 		
