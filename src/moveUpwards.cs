@@ -25,8 +25,6 @@ public float speed = .1f;
 		// X and y shrink per frame by speed and can go negative before the alpha check removes the
 		// object.
 		shrunkScale.x -= speed;
-		transform.localScale = shrunkScale;
-		shrunkScale = transform.localScale;
 		shrunkScale.y -= speed;
 		transform.localScale = shrunkScale;
 		
